@@ -2,6 +2,7 @@
 // scenes in code on the engine stand-in, runs 30 frames a second and takes typed taps and keys.
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program {
@@ -24,6 +25,11 @@ public static class Program {
 	/// <summary>Starts the game on scene 0, as the engine would at launch.</summary>
 	public static void Boot () {
 		Engine.Reset();
+		// A launch starts the scripts' static fields afresh, as a new process would.
+		foreach (Type t in typeof(mainMenu).Assembly.GetTypes())
+			if (t.IsSubclassOf(typeof(MonoBehaviour)))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		Screen.width = 1080;
 		Screen.height = 1920;
 		Engine.sceneNames[0] = "mainMenu";

@@ -73,7 +73,8 @@ public class changeTiles : MonoBehaviour {
 			{
 				// Time.timeScale survives scene loads, so it is restored before loading.
 				Time.timeScale=1;
-				PlayerPrefs.SetFloat("xpPoints",0);
+				if(PlayerPrefs.GetFloat("xpPoints")>=100)
+					PlayerPrefs.SetFloat("xpPoints",0);
 				Application.LoadLevel(0);
 			}else if(isPause){
 				isPause=false;

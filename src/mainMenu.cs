@@ -14,7 +14,7 @@ public class mainMenu : MonoBehaviour {
 	public Texture2D loadingBTx;
 	private bool loadingB;
 	private AudioPlayer player;
-	private bool checkAgain;
+	private static bool checkAgain;
 	
 	private bool showWindow;
 	Rect windowRect = new Rect (Screen.width /2-150, 100, 300, 200);
@@ -25,9 +25,10 @@ public class mainMenu : MonoBehaviour {
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1;
 	if (Application.platform == RuntimePlatform.Android) {
-            // Less than ten seconds since launch means this is the first menu load, so the ad SDKs
-            // start here. Later returns to the menu show an interstitial instead.
-            if (Time.realtimeSinceStartup < 10f) {
+            // The first menu load since launch starts the ad SDKs here. Later returns to the menu
+            // show an interstitial instead.
+            if (!checkAgain) {
+                checkAgain = true;
                 Admob.BannerStart("YOUR_ADMOB_BANNER_UNIT_ID");
                 Admob.InterstitialStart("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
                 ChartBoostAndroid.init("YOUR_CHARTBOOST_APP_ID", "YOUR_CHARTBOOST_APP_SIGNATURE");

@@ -205,10 +205,10 @@ public class GameTests {
 		Do("tap 540 960", "wait 40");
 		Assert.StartsWith("load: mainMenu\n", Do("tap 540 1700"));
 
-		Play();
+		run = Play();
 		Do("tap 540 960", "wait 40");
 		Assert.StartsWith("load: mainMenu\n", Do("key Escape"));
-		Assert.Equal(0, PlayerPrefs.GetFloat("xpPoints"));
+		Assert.Equal(run.m_distanceRun * 5 * 100 / 4000f, PlayerPrefs.GetFloat("xpPoints"), 3);
 	}
 
 	[Fact]
