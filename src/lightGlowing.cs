@@ -5,32 +5,28 @@ public class lightGlowing : MonoBehaviour {
 	public float maxIntencity;
 	public float minIntencity;
 	
-	private bool go = true, bc;
-	private float minVal, maxVal;
+	private bool rising = true, falling;
 	private float curVal;
 	
 	// Update is called once per frame
 	void LateUpdate () {
-		maxVal = maxIntencity;
-		minVal = minIntencity;
-		
 		light.intensity = curVal;
 		
-		if (go) {
-			curVal = Mathf.Lerp(curVal, maxVal, Time.deltaTime * dumping);
+		if (rising) {
+			curVal = Mathf.Lerp(curVal, maxIntencity, Time.deltaTime * dumping);
 			// Lerp only approaches its target and never reaches it, so the 0.2 margin is what lets
 			// the direction flip.
-			if (curVal>=maxVal-0.2f) {
-				go = false;
-				bc = true;
+			if (curVal>=maxIntencity-0.2f) {
+				rising = false;
+				falling = true;
 			}
 		}
 		
-		if (bc) {
-			curVal = Mathf.Lerp(curVal, minVal, Time.deltaTime * dumping);
-			if (curVal<=minVal+0.2f) {
-				bc = false;
-				go = true;
+		if (falling) {
+			curVal = Mathf.Lerp(curVal, minIntencity, Time.deltaTime * dumping);
+			if (curVal<=minIntencity+0.2f) {
+				falling = false;
+				rising = true;
 			}
 		}
 	}
