@@ -11,6 +11,6 @@ public class water : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 		// Adds a fixed step each frame, so the scroll speed follows the frame rate.
-		renderer.material.mainTextureOffset += new Vector2(speedDirection.x,speedDirection.y);
+		renderer.material.mainTextureOffset += speedDirection;
 	}
 }
