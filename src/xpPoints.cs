@@ -6,8 +6,8 @@ public class xpPoints : MonoBehaviour {
 	private float xp;
 	private int level;
 
-	private int nextLevel = 2000;
-	private int currentLevel;
+	private int scorePerLevel = 2000;
+	private int levelScore;
 	private float gotXP;
 	// Use this for initialization
 	void Start () {
@@ -27,10 +27,10 @@ public class xpPoints : MonoBehaviour {
 		}
 
 		if (level == 1) {
-			currentLevel = 4000;
+			levelScore = 4000;
 			// XP is a percentage of the level. Level 1 needs a score of 4000, so a score of 1000
 			// gives 25.
-			gotXP = (score*100) / (float)currentLevel;
+			gotXP = (score*100) / levelScore;
 
 			if((gotXP+xp) >= 100){
 				PlayerPrefs.SetInt("xpLevel",(level+1));
@@ -42,8 +42,8 @@ public class xpPoints : MonoBehaviour {
 		}
 		else{
 			// Level n needs a score of n*2000+2000. For example, level 3 needs 8000.
-			currentLevel = level*nextLevel+2000;
-			gotXP= (score*100) / (float)currentLevel;
+			levelScore = level*scorePerLevel+scorePerLevel;
+			gotXP= (score*100) / levelScore;
 		
 			if((gotXP+xp) >= 100){
 				PlayerPrefs.SetInt("xpLevel",(level+1));
