@@ -40,7 +40,7 @@ public class changeTiles : MonoBehaviour {
 
 	private bool showAds;
 
-	private float cxp;
+	private float shownXp;
 
 	/// <summary>
 	/// Captured once when the component is created, so the game-over rects do not follow later
@@ -65,7 +65,7 @@ public class changeTiles : MonoBehaviour {
 
 		// Eases the shown XP toward the stored value so the game-over percentage counts up.
 		if(isDead)
-		cxp=Mathf.Lerp(cxp,PlayerPrefs.GetFloat("xpPoints"),Time.deltaTime*3);
+		shownXp=Mathf.Lerp(shownXp,PlayerPrefs.GetFloat("xpPoints"),Time.deltaTime*3);
 
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
@@ -282,7 +282,7 @@ public class changeTiles : MonoBehaviour {
 			// Sizes are screen fractions: on 1080x1920 this box sits at about x 213, y 727 and is
 			// 663 by 144.
 			GUI.Box(new Rect(sw / 5.07f , sh / 2.64f , sw / 1.63f, sh / 13.3f),"XP Level: "+PlayerPrefs.GetInt("xpLevel").ToString(),levelStyle);
-			GUI.Box(new Rect(sw / 5.07f , sh / 2.24f , sw / 1.63f, sh / 13.3f),"XP Points: "+Mathf.RoundToInt(cxp)+"%",xpStyle);
+			GUI.Box(new Rect(sw / 5.07f , sh / 2.24f , sw / 1.63f, sh / 13.3f),"XP Points: "+Mathf.RoundToInt(shownXp)+"%",xpStyle);
 			// These rows use fixed pixel heights, unlike the scaled boxes above.
 			GUI.Label(new Rect(Screen.width/2 - Screen.width/1.5f/2, 180, Screen.width/1.5f, 40),"Distance: "+manager.m_distanceRunBest.ToString());
 			GUI.Label(new Rect(Screen.width/2 - Screen.width/1.5f/2, 210, Screen.width/1.5f, 40),"Coins: "+manager.m_coinsCollected.ToString());
