@@ -31,7 +31,7 @@ namespace UnityEngine {
 			sceneNames.Clear();
 			scenes.Clear();
 			PlayerPrefs.DeleteAll();
-			Time.time = Time.realtimeSinceStartup = 0;
+			Time.time = 0;
 			Time.timeScale = 1;
 			quit = false;
 		}
@@ -55,7 +55,6 @@ namespace UnityEngine {
 			tap = tapped;
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += step;
 			drawn.Clear();
 			foreach (MonoBehaviour b in behaviours.ToArray()) {
 				if (!b.started && behaviours.Contains(b)) {
@@ -289,7 +288,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float deltaTime, time, realtimeSinceStartup;
+		public static float deltaTime, time;
 		public static float timeScale = 1;
 	}
 
